@@ -20,6 +20,7 @@ public class Blip : MonoBehaviour {
 
 	void OnEnable () {
 		used = false;
+		StartCoroutine(UsedAlready());
 		// We call the blip animation and make a sound
 		GetComponent<Animator>().SetTrigger("TriggerBlip");
 		// playerSound starts false, so the first enable is silent and later enables play the draw
