@@ -41,7 +41,7 @@ namespace UnityEngine {
 			Send("OnGUI");
 			routines.RemoveAll(r => !r.owner || !r.owner.gameObject.activeSelf);
 			foreach (var r in routines.ToArray()) if (r.frame < frame && Time.time >= r.wake && routines.Remove(r)) Resume(r);
-			foreach (var g in doomed) {
+			foreach (var g in doomed.Distinct()) {
 				foreach (var s in g.components.OfType<AudioSource>()) if (s.clip) Console.WriteLine("sound " + s.clip.name + " stops");
 				Kill(g);
 			}
