@@ -46,10 +46,15 @@ public static class Program {
 		return l;
 	}
 
-	public static Door Door(string name, float x, float y) {
-		var d = Box(name, x, y, 0.5f, 1, 0, true).AddComponent<Door>();
-		d.doorTp = Clip("doorTp");
-		return d;
+	// A pair of doors, each sending the Player to the other.
+	public static void Doors(float ax, float ay, float bx, float by) {
+		Door Place(float x, float y) {
+			var d = Box("Door", x, y, 0.5f, 1, 0, true).AddComponent<Door>();
+			d.doorTp = Clip("doorTp");
+			return d;
+		}
+		Door a = Place(ax, ay), b = Place(bx, by);
+		a.oppositeDoor = b.transform; b.oppositeDoor = a.transform;
 	}
 
 	public static void MainMenu() {
@@ -76,8 +81,7 @@ public static class Program {
 		Box("Low wall", -5, 0.25f, 0.5f, 0.5f, Ground);
 		Box("Ladder", -1, 0.95f, 0.5f, 1.9f, Ladder, true).tag = "Ladder";
 		Box("Ledge", 3.475f, 2.05f, 8.85f, 0.5f, Ground);
-		Door a = Door("Door up", 3, 2.8f), b = Door("Door down", 12, 0.5f);
-		a.oppositeDoor = b.transform; b.oppositeDoor = a.transform;
+		Doors(3, 2.8f, 12, 0.5f);
 		var exit = Box("Exit", 16, 0.5f, 0.5f, 1, 0, true).AddComponent<GotoLevelOnTrigger>();
 		exit.levelToGoTo = 1;
 		exit.animation = Make("Exit animation", 16, 0.5f);

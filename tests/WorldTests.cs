@@ -51,8 +51,7 @@ public class WorldTests : Scene {
 	[Fact]
 	public void DoorSendsThePlayerToTheOtherDoorAndNotBack() {
 		Box("Floor", 0, -0.5f, 40, 1, Ground);
-		Door a = Door("A", 2, 0.5f), b = Door("B", 10, 0.5f);
-		a.oppositeDoor = b.transform; b.oppositeDoor = a.transform;
+		Doors(2, 0.5f, 10, 0.5f);
 		var l = Lemming(0, 0.4f);
 		Assert.True(Until(() => l.transform.position.x > 9));
 		Run(0.5f);
@@ -64,8 +63,7 @@ public class WorldTests : Scene {
 	public void DoorWorksAgainOnceItsDelayHasRun() {
 		Box("Floor", 0, -0.5f, 40, 1, Ground);
 		Box("Wall", 12, 1, 0.5f, 2, Ground);
-		Door a = Door("A", 2, 0.5f), b = Door("B", 10, 0.5f);
-		a.oppositeDoor = b.transform; b.oppositeDoor = a.transform;
+		Doors(2, 0.5f, 10, 0.5f);
 		var l = Lemming(0, 0.4f);
 		Assert.True(Until(() => Count("sound doorTp") == 2));
 		Assert.Equal(2, l.transform.position.x);
