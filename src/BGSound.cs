@@ -18,10 +18,10 @@ public class BGSound : MonoBehaviour {
 		BGSound[] objects = FindObjectsOfType<BGSound>();					// Cycle through all sound pieces
 		if(objects.Length > 1)
 		{
-			// For every duplicate, destroy the last object found
+			// For every duplicate, destroy the objects found after the first
 			for(int i = objects.Length; i > 1; i--)
 			{
-				Destroy(objects[objects.Length-1].gameObject);
+				Destroy(objects[i-1].gameObject);
 			}
 		}
 		

@@ -109,7 +109,7 @@ public class ScreenTests : Scene {
 	public void MusicPlaysOnAcrossLevelsAndFadesOutOnTheCredits() {
 		Engine.levels.Add(("MainMenu", () => Music("menu music")));
 		Engine.levels.Add(("CreditScreen", () => { }));
-		Engine.levels.Add(("Level1", () => Music("level music")));
+		Engine.levels.Add(("Level1", () => { Music("level music"); Music("level music"); }));
 		Application.LoadLevel(0);
 		Run(0.1f);
 		var music = UnityEngine.Object.FindObjectsOfType<BGSound>().Single();
