@@ -44,7 +44,7 @@ public class LemmingII : MonoBehaviour {
 	private LemmingState myState;
 	
 	private bool inJumpDelay = false;
-	private bool inClimpDelay = false;
+	private bool inClimbDelay = false;
 	private GD.Direction savedDirection;
 	private Animator myAnimator;
 	private Vector3 startScale;
@@ -114,12 +114,12 @@ public class LemmingII : MonoBehaviour {
 			// Runs after the wall checks, so it uses any direction just switched; Up is checked
 			// before Down.
 			if (currentDirection == GD.Direction.Right) {
-				if (onLadderUp && !inClimpDelay) {
+				if (onLadderUp && !inClimbDelay) {
 					// The walking direction is stored so it can resume after the climb.
 					savedDirection = currentDirection;
 					currentDirection = GD.Direction.Up;
 					myState = LemmingState.Climb;
-				} else if (onLadderDown && !inClimpDelay) {
+				} else if (onLadderDown && !inClimbDelay) {
 					savedDirection = currentDirection;
 					currentDirection = GD.Direction.Down;
 					myState = LemmingState.Climb;
@@ -131,11 +131,11 @@ public class LemmingII : MonoBehaviour {
 			}
 			
 			if (currentDirection == GD.Direction.Left){
-				if (onLadderUp && !inClimpDelay) {
+				if (onLadderUp && !inClimbDelay) {
 					savedDirection = currentDirection;
 					currentDirection = GD.Direction.Up;
 					myState = LemmingState.Climb;
-				} else if (onLadderDown && !inClimpDelay) {
+				} else if (onLadderDown && !inClimbDelay) {
 					savedDirection = currentDirection;
 					currentDirection = GD.Direction.Down;
 					myState = LemmingState.Climb;
@@ -269,8 +269,8 @@ public class LemmingII : MonoBehaviour {
 	}
 	
 	IEnumerator ClimbDelay () {
-		inClimpDelay = true;
+		inClimbDelay = true;
 		yield return new WaitForSeconds(0.3f);			// Bugfix to the lemmy to get ontop of the ladder when climbing down to the ground on the left side
-		inClimpDelay = false;
+		inClimbDelay = false;
 	}
 }
