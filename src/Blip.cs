@@ -10,7 +10,7 @@ public class Blip : MonoBehaviour {
 	public AudioClip drawBlip;
 	public float destroyOn;
 	
-	private Vector3 tmpPosition;
+	private Vector3 offsetFromCentre;
 	private Vector3 targetPosition;
 	private RaycastHit2D hit;
 	
@@ -41,10 +41,10 @@ public class Blip : MonoBehaviour {
 	void OnTriggerEnter2D (Collider2D other) {
 		if (other.CompareTag("Player") || other.CompareTag("Enemy") || other.CompareTag("Interactable")) {
 			hit = new RaycastHit2D();
-			tmpPosition = other.transform.position - transform.position;
+			offsetFromCentre = other.transform.position - transform.position;
 			// Mirrors the object through the blip centre and keeps its own z, e.g. blip (2,0) and
 			// object (3,1) give (1,-1).
-			targetPosition = new Vector3(transform.position.x - tmpPosition.x, transform.position.y - tmpPosition.y, other.transform.position.z);
+			targetPosition = new Vector3(transform.position.x - offsetFromCentre.x, transform.position.y - offsetFromCentre.y, other.transform.position.z);
 			// The object is moved only if this 0.1-unit raycast from the target hits nothing.
 			hit = Physics2D.Raycast(targetPosition, targetPosition * 1.1f, 0.1f);
 			
