@@ -8,7 +8,7 @@ public class LemmingAIScript : MonoBehaviour {
 
 	void FixedUpdate () { 
 		// The child named "frontCheck" is looked up on every physics step.
-		frontCheck = gameObject.transform.Find("frontCheck").transform;
+		frontCheck = gameObject.transform.Find("frontCheck");
 		// Mask 1 means only colliders on layer 0 are found.
 		Collider2D[] hits = Physics2D.OverlapPointAll(frontCheck.position, 1);
 		// Speed follows the sign of localScale.x, so scale 1 and lemSpeed 3 give 3 units/s right.
